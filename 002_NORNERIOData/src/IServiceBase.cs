@@ -1,0 +1,10 @@
+namespace NORNERIO.Data
+{
+	public interface IServiceBase<T> : IRepositoryBase<T> where T : class
+	{
+		/// <summary>
+		/// Persists the pending changes.
+		/// </summary>
+		void SaveChanges();
+	}
+}

@@ -1,0 +1,10 @@
+namespace NORNERIO.Data
+{
+	public interface IUnitOfWork : System.IDisposable
+	{
+		/// <summary>
+		/// Returns whether the commit succeeded.
+		/// </summary>
+		bool Commit();
+	}
+}

@@ -1,0 +1,10 @@
+namespace NORNERIO.Data
+{
+	public interface IUnitOfWorkFactory 
+	{
+		/// <summary>
+		/// Returns a new unit of work.
+		/// </summary>
+		IUnitOfWork Create();
+	}
+}

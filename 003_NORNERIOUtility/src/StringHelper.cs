@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace NORNERIO.Utility
+{
+    public static class StringHelper
+    {
+        /// <summary>
+        /// Cuts off the last occurrence of backDownTo and everything after it, so Chop("a/b/c",
+        /// "/") gives "a/b". Returns sourceString unchanged when there is no match or when the last
+        /// match starts at index 0.
+        /// </summary>
+        public static string Chop(string sourceString, string backDownTo)
+        {
+            int readPosition = sourceString.LastIndexOf(backDownTo);
+            if (readPosition == -1)
+            {
+                return sourceString;
+            }
+            int lenBackDown = 0;
+            if (readPosition > 0)
+            {
+                lenBackDown = sourceString.Length - readPosition;
+            }
+             string transformString = sourceString;
+            if (sourceString.Length > (lenBackDown - 1))
+            {
+                transformString = transformString.Remove(readPosition, lenBackDown);
+            }
+            return transformString;
+        }
+
+        /// <summary>
+        /// Keeps only the text after the last removeUpTo, so ClipToLast(@"dir\file.txt", '\\')
+        /// gives "file.txt". Returns the string unchanged when there is no match or the character
+        /// is the last one.
+        /// </summary>
+        public static string ClipToLast(string sourceString, char removeUpTo)
+        {
+            var readposition = sourceString.LastIndexOf(removeUpTo) + 1;
+            var transformString = sourceString;
+            if (sourceString.Length > readposition && readposition > 0)
+            {
+                transformString = transformString.Remove(0, readposition);
+            }
+            return transformString;
+        }
+
+        /// <summary>
+        /// Drops removeUpTo.Length leading characters without comparing their content. Throws
+        /// ArgumentOutOfRangeException when removeUpTo is longer than sourceString.
+        /// </summary>
+        public static string RemoveFirst(string sourceString, string removeUpTo)
+        {
+            var transformString = sourceString.Substring(removeUpTo.Length);
+            return transformString;
+        }
+
+        /// <summary>
+        /// Removes everything before the first match and keeps the match, so ("ab=cd", "=") gives
+        /// "=cd". Throws ArgumentOutOfRangeException when there is no match.
+        /// </summary>
+        public static string RemoveFirstChar(string sourceString, string removeUpTo)
+        {
+            var transformString = sourceString.Remove(0, sourceString.IndexOf(removeUpTo));
+            return transformString;
+        }
+        /// <summary>
+        /// Removes up to and including only the first character of the last match, so ("a::b",
+        /// "::") gives ":b".
+        /// </summary>
+        public static string ClipToLastString(string sourceString, string removeUpTo)
+        {
+            var readposition = sourceString.LastIndexOf(removeUpTo) + 1;
+            var transformString = sourceString;
+            if (sourceString.Length > readposition && readposition > 0)
+            {
+                transformString = transformString.Remove(0, readposition);
+            }
+            return transformString;
+        }
+
+        /// <summary>
+        /// Removes the first match and everything after it, so ("name.ext", ".") gives "name".
+        /// Throws when there is no match.
+        /// </summary>
+        public static string ClipToFirstString(string sourceString, string removeDownFrom)
+        {
+            var transformString = sourceString;
+            transformString = transformString.Remove(sourceString.IndexOf(removeDownFrom), transformString.Length - sourceString.IndexOf(removeDownFrom));
+            return transformString;
+        }
+
+
+        /// <summary>
+        /// Every item gets a leading delimiter, the first one too, so (",", 1, 2) gives ",1,2". No
+        /// items give "".
+        /// </summary>
+        public static string GetJoinedStringDelimFirst(string delimitor, params int[] Params)
+        {
+            var stringParams = Params.Select(i => i.ToString());
+            var joinedString = stringParams.Aggregate(new StringBuilder(),
+                (current, next) => current.Append(delimitor + next.ToString()),
+                sb => sb.ToString());
+            return joinedString;
+        }
+
+
+        /// <summary>
+        /// Strips the leading delimiter, so (",", 1, 2, 3) gives "1,2,3". No items give "".
+        /// </summary>
+        public static string GetJoinedString(string delimitor, params int[] Params)
+        {
+            var stringParams = Params.Select(i => i.ToString());
+            var joinedString = stringParams.Aggregate(new StringBuilder(),
+                (current, next) => current.Append(delimitor + next.ToString()),
+                sb => sb.Length > delimitor.Length ? sb.Remove(0,delimitor.Length).ToString() : "");
+            return joinedString;
+        }
+
+        /// <summary>
+        /// A single empty element yields "" because only the delimiter was appended. A null element
+        /// throws NullReferenceException.
+        /// </summary>
+        public static string GetJoinedString(string delimitor, params string[] Params)
+        {
+            var joinedString = Params.Aggregate(new StringBuilder(),
+                (current, next) => current.Append(delimitor + next.ToString()),
+                sb => sb.Length > delimitor.Length ? sb.Remove(0, delimitor.Length).ToString() : "");
+            return joinedString;
+        }
+    }
+}
