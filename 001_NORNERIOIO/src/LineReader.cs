@@ -21,6 +21,16 @@ namespace NORNERIO.IO
         {
         }
 
+        public LineReader(Func<Stream> streamSource, Encoding encoding)
+            : this(() => new StreamReader(streamSource(), encoding))
+        {
+        }
+
+        public LineReader(string filename, Encoding encoding)
+            : this(() => File.OpenRead(filename), encoding)
+        {
+        }
+
         public LineReader(Func<TextReader> dataSource)
         {
             this.dataSource = dataSource;
