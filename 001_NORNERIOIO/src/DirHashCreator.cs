@@ -24,14 +24,14 @@ namespace NORNERIO.IO
         public virtual string CreateMd5()
         {
             // Sorting before hashing fixes the file order, so the same tree always yields the same
-            // hash. A file is dropped when its extension or any backslash-separated path segment
-            // is in an ignore list.
+            // hash. A file is dropped when its extension or any segment of its path is in an
+            // ignore list.
             List<string> filesOrdered = Directory
                 .GetFiles(_path, "*.*", SearchOption.AllDirectories)
                 .OrderBy(p => p)
                 .Where(
                     f => !FileExtsIgnore.Contains(Path.GetExtension(f))
-                    && !(f.Split("\\".ToCharArray().FirstOrDefault())
+                    && !(f.Split(Path.DirectorySeparatorChar)
                         .Intersect(DirsIgnore).Count() > 0)
                     ).ToList();
 

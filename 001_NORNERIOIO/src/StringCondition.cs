@@ -48,10 +48,10 @@ namespace NORNERIO.IO
 
         public string RemoveConditionFrom(string line, int startIndex)
         {
-            // The count is index + length, so with startIndex 0 everything up to and including the
-            // first occurrence is removed. For example, "ab--cd" with "--" gives "cd". This lookup
-            // is ordinal and case-sensitive.
-            return line.Remove(startIndex, line.IndexOf(this.Condition) + this.Condition.Length);
+            // Removes from startIndex through the first occurrence at or after it, found with the
+            // condition's comparison. For example, "ab--cd" with "--" gives "cd".
+            int index = line.IndexOf(this.Condition, startIndex, _comparision);
+            return line.Remove(startIndex, index - startIndex + this.Condition.Length);
         }
 
         public override bool IsConditionTrue(string line)

@@ -26,6 +26,7 @@ namespace NORNERIO.IO.Replace.Sql
 
             switch (match.Groups[2].Value.ToUpper())
             {
+                case "PROC":
                 case "PROCEDURE":
                     return new SPReplacer(match.Value, _endCommands);
                 case "TABLE":
