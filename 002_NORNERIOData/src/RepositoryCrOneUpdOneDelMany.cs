@@ -22,12 +22,11 @@ namespace NORNERIO.Data
 
 		public void Delete(IEnumerable<T> items)
 		{
-			// States are set before the holder checks the items, so they stay marked Deleted even
-			// when that check throws.
+			// States are set only once the holder has accepted the items.
+			_holder.Delete(items);
+			
 			foreach(T item in items)
 				item.ObjectState = ObjectState.Deleted;
-			
-			_holder.Delete(items);
 		}
 
 		public IEnumerable<T> GetAll()
@@ -38,6 +37,7 @@ namespace NORNERIO.Data
 		public void Update(T item)
 		{
 			_holder.Update(item);
+			item.ObjectState = ObjectState.Modified;
 		}
 	}
 }

@@ -37,9 +37,9 @@ namespace NORNERIO.Data.Ado
 			// A null value in the selection column makes Field<bool> throw.
 			var expr = _dtSource.Rows
 								.Cast<DataRow>()
-					  			.Where(dr => dr.Field<bool>(SelColKey) 
-								&& dr.RowState != DataRowState.Deleted
-								&& dr.RowState != DataRowState.Detached);
+					  			.Where(dr => dr.RowState != DataRowState.Deleted
+								&& dr.RowState != DataRowState.Detached
+								&& dr.Field<bool>(SelColKey));
 								
 			foreach(var item in expr.ToList())
 					item[SelColKey] = false;
@@ -54,10 +54,12 @@ namespace NORNERIO.Data.Ado
 	
 		public int GetSelectedCount()
 		{
-			// Deleted rows are not filtered here, and reading a deleted row's field throws.
+			// Deleted and detached rows are skipped, since reading a deleted row's field throws.
 			return _dtSource.Rows
 								.Cast<DataRow>()
-					  			.Where(dr => dr.Field<bool>(SelColKey))
+					  			.Where(dr => dr.RowState != DataRowState.Deleted
+									&& dr.RowState != DataRowState.Detached
+									&& dr.Field<bool>(SelColKey))
 								.Count();
 		}
 	}

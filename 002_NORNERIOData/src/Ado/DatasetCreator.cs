@@ -45,11 +45,9 @@ namespace NORNERIO.Data.Ado
 			
 			if (dtConfig.AutoIncrCol != null)
 			{
-				// The step and seed kept in AutoIncrementCol are not read; every auto-increment
-				// column starts at 1 and counts 1, 2, 3.
 				dt.Columns[dtConfig.AutoIncrCol.ColName].AutoIncrement = true;
-				dt.Columns[dtConfig.AutoIncrCol.ColName].AutoIncrementStep = 1L;
-				dt.Columns[dtConfig.AutoIncrCol.ColName].AutoIncrementSeed = 1L;
+				dt.Columns[dtConfig.AutoIncrCol.ColName].AutoIncrementStep = dtConfig.AutoIncrCol.AutoIncrementStep;
+				dt.Columns[dtConfig.AutoIncrCol.ColName].AutoIncrementSeed = dtConfig.AutoIncrCol.AutoIncrementSeed;
 			}
 			
 			// With no key columns the table gets no primary key, so Rows.Find cannot be used on

@@ -20,7 +20,6 @@ namespace NORNERIO.Data.Ado
 		
 		public string FullFileName
 		{
-			// This path can differ from the plain name that GetStore and SaveStore read and write.
 			get { return SettingsHelper.GetSettingsFilePath(_dsFileName); }
 		}		
 		
@@ -30,8 +29,8 @@ namespace NORNERIO.Data.Ado
 			
 			// The file carries its own schema, so the creator's config is used only when there is
 			// no file yet.
-			if (File.Exists(_dsFileName))
-				ds.ReadXml(_dsFileName, XmlReadMode.ReadSchema);
+			if (File.Exists(FullFileName))
+				ds.ReadXml(FullFileName, XmlReadMode.ReadSchema);
 			else
 				_dsCreator.CreateDatasetStructure(ds);
 				
@@ -40,7 +39,7 @@ namespace NORNERIO.Data.Ado
 		
 		public void SaveStore(DataSet ds)
 		{
-			ds.WriteXml(_dsFileName, XmlWriteMode.WriteSchema);
+			ds.WriteXml(FullFileName, XmlWriteMode.WriteSchema);
 		}
 	}
 }
