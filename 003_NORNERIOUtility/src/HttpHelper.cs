@@ -40,7 +40,8 @@ namespace NORNERIO.Utility
         }
 
         /// <summary>
-        /// Clears both error properties, then tries the provider's icon URI. If the request fails,
+        /// Clears both error properties, then tries the provider's icon URI, or without a provider
+        /// the prefix service as GetFavIconByService does. If the request fails,
         /// the exception goes to HttpError and a fallback image keyed by file is returned. If the
         /// fallback also fails, that exception goes to FileError and null is returned.
         /// </summary>
@@ -51,6 +52,8 @@ namespace NORNERIO.Utility
                 // Both errors are reset first so after each call they describe only that call.
                 HttpError = null;
                 FileError = null;
+                if (_faviconUriProvider == null)
+                    return GetFavIconByService(u, _faviconUriPrefix);
                 return GetImageByRequest(_faviconUriProvider.GetUriString(u));
             }
             catch (Exception ex)
@@ -92,9 +95,9 @@ namespace NORNERIO.Utility
 
         public static Image GetFavIcon(Uri url)
         {
-            // Always asks plain http on the default port for /favicon.ico, whatever scheme or port
-            // url had.
-            string uri = @"http://" + url.Host + @"/favicon.ico";
+            // Always asks plain http for /favicon.ico on url's host and port, whatever scheme url
+            // had.
+            string uri = @"http://" + url.Authority + @"/favicon.ico";
             
             return GetImageByRequest(uri);
         }

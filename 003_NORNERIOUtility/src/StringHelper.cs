@@ -68,14 +68,15 @@ namespace NORNERIO.Utility
             return transformString;
         }
         /// <summary>
-        /// Removes up to and including only the first character of the last match, so ("a::b",
-        /// "::") gives ":b".
+        /// Removes up to and including the last match, so ("a::b", "::") gives "b". Returns the
+        /// string unchanged when there is no match or the match ends it.
         /// </summary>
         public static string ClipToLastString(string sourceString, string removeUpTo)
         {
-            var readposition = sourceString.LastIndexOf(removeUpTo) + 1;
+            var matchposition = sourceString.LastIndexOf(removeUpTo);
+            var readposition = matchposition + removeUpTo.Length;
             var transformString = sourceString;
-            if (sourceString.Length > readposition && readposition > 0)
+            if (sourceString.Length > readposition && matchposition >= 0)
             {
                 transformString = transformString.Remove(0, readposition);
             }
