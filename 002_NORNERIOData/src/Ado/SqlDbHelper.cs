@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -67,10 +68,9 @@ namespace NORNERIO.Data.Ado
 		{
 			using (var conn = this.GetConnection(builder))
 			{
-				// The scalar methods never set CommandTimeout, so the timeout given to the
-				// constructor does not apply to them.
 				var cmd = new SqlCommand(cmtText, conn);
 				cmd.CommandType = CommandType.Text;
+				cmd.CommandTimeout = this._commandTimeout;
 				
 				try {
 					conn.Open();
@@ -90,6 +90,7 @@ namespace NORNERIO.Data.Ado
 			{
 				var cmd = new SqlCommand(cmtText, conn);
 				cmd.CommandType = CommandType.Text;
+				cmd.CommandTimeout = this._commandTimeout;
 				
 				try {
 					conn.Open();
@@ -124,7 +125,7 @@ namespace NORNERIO.Data.Ado
 			               {
 			               	UserID = "sa",
 			               	Password = "<password>",
-			               	DataSource = "192.168.78.13",
+			               	DataSource = ConfigurationManager.AppSettings["SqlDbHelper.DataSource"] ?? "192.168.78.13",
 			               	InitialCatalog = "dbPassport"
 			               };
 			
