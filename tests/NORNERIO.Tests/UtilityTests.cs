@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.IO;
 using NORNERIO.Utility;
 using NORNERIO.Utility.IntPtrExtension;
 using NORNERIO.Utility.MathExtensions;
@@ -79,6 +81,24 @@ namespace NORNERIO.Tests
             Assert.Equal(IntPtr.Size == 8, OS.Is64bitOS);
             Assert.False(OS.IsUnicode);
             Assert.False(OS.IsWinNT || OS.IsWin2k || OS.IsWinXP || OS.IsWinVista || OS.IsWin7 || OS.IsWin8 || OS.IsWinME);
+        }
+
+        [Fact]
+        public void FoldersComeFromTheSystem()
+        {
+            Assert.Equal(Path.GetTempPath(), OS.TempDirectory);
+            string windir = Environment.GetEnvironmentVariable("WINDIR");
+            try
+            {
+                Environment.SetEnvironmentVariable("WINDIR", "/opt/windows");
+                Assert.Equal("/opt/windows", OS.WindowDirectory);
+                Environment.SetEnvironmentVariable("WINDIR", null);
+                Assert.Throws<Win32Exception>(() => OS.WindowDirectory);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINDIR", windir);
+            }
         }
 
         [Fact]
