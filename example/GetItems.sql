@@ -1,0 +1,3 @@
+CREATE PROCEDURE [dbo].[GetItems]
+AS
+SELECT 1
