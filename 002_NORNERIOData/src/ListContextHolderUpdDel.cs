@@ -60,7 +60,7 @@ namespace NORNERIO.Data
 			
 			
 			// Returns the matches lazily and removes nothing from the store.
-			return Store.Where(p=>items.Any(p2 => funcPredicate(p2, p)));
+			return Store.Where(p=>items.Any(p2 => funcPredicate(p, p2)));
 		}
 	}
 }

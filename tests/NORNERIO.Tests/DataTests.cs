@@ -209,6 +209,25 @@ namespace NORNERIO.Tests
 			Assert.Equal(new[] { ann }, service.GetAll());
 		}
 
+		class DeletingHolder : ListContextHolderUpdDel<Person>
+		{
+			public DeletingHolder(ListQuery query) : base(query) { }
+			public IEnumerable<Person> DeleteWith(Person item, Func<Person, Person, bool> funcPredicate)
+			{
+				return Delete(new[] { item }, funcPredicate);
+			}
+		}
+
+		[Fact]
+		public void ProtectedDeletePassesTheStoredItemFirst()
+		{
+			var query = new ListQuery();
+			query.Items.AddRange(new[] { new Person { Id = 1, Name = "ann" }, new Person { Id = 2, Name = "bob" }, new Person { Id = 3, Name = "cid" } });
+			var matches = new DeletingHolder(query).DeleteWith(new Person { Id = 2 },
+				(stored, given) => stored.Id == given.Id && (given.Name == null || stored.Name == given.Name));
+			Assert.Equal(new[] { "bob" }, matches.Select(p => p.Name));
+		}
+
 		[Fact]
 		public void ContextHolderKeepsItsListUntilReset()
 		{

@@ -231,6 +231,11 @@ namespace NORNERIO.Tests
             string[] proc = Rewrite("CREATE PROC [dbo].[GetItems]\nAS\nSELECT 1");
             Assert.Equal("BEGIN", proc[1]);
             Assert.Equal("ALTER PROC [dbo].[GetItems]", proc[6]);
+
+            string[] withParameter = Rewrite("CREATE PROC dbo.AddItem @name NVARCHAR(50)\nAS\nSELECT 1");
+            Assert.DoesNotContain("@", withParameter[0]);
+            Assert.DoesNotContain("@", withParameter[2]);
+            Assert.Equal("ALTER PROC dbo.AddItem @name NVARCHAR(50)", withParameter[6]);
         }
 
         [Fact]

@@ -38,7 +38,10 @@ namespace NORNERIO.Tests
             Assert.False(p.SafeEquals(IntPtrPart.HiWord, (ushort)0x32));
             Assert.True(p.SafeEquals(IntPtrPart.Full, 0x00640032));
             Assert.False(p.SafeEquals(IntPtrPart.LoWord, (byte)0x32));
+            Assert.True(p.SafeEquals(IntPtrPart.LoWord, Code.Left));
         }
+
+        enum Code : ushort { Left = 0x32 }
 
         enum Small : byte { Ff = 0xFF }
 

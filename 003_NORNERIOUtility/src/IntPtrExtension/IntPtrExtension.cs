@@ -81,11 +81,11 @@ namespace NORNERIO.Utility.IntPtrExtension
                     switch (Type.GetTypeCode(resultType.IsEnum ? Enum.GetUnderlyingType(resultType) : resultType))
                     {
                         // The word is reinterpreted, so a word of 0xFFFF equals (short)-1.
-                        case TypeCode.Int16: return b.Equals((short)value);
-                        case TypeCode.UInt16: return b.Equals((ushort)value);
+                        case TypeCode.Int16: return b.Equals((T)(object)(short)value);
+                        case TypeCode.UInt16: return b.Equals((T)(object)(ushort)value);
 
-                        case TypeCode.Int32: return b.Equals((int)value);
-                        case TypeCode.UInt32: return b.Equals(value);
+                        case TypeCode.Int32: return b.Equals((T)(object)(int)value);
+                        case TypeCode.UInt32: return b.Equals((T)(object)value);
 
                         default: return false;
                     }
