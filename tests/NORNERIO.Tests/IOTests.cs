@@ -236,6 +236,10 @@ namespace NORNERIO.Tests
             Assert.DoesNotContain("@", withParameter[0]);
             Assert.DoesNotContain("@", withParameter[2]);
             Assert.Equal("ALTER PROC dbo.AddItem @name NVARCHAR(50)", withParameter[6]);
+
+            string[] endsInS = Rewrite("CREATE PROC dbo.ListItems\nAS\nSELECT 1");
+            Assert.Equal("IF NOT EXISTS (SELECT 1 FROM INFORMATION_SCHEMA.ROUTINES WHERE ROUTINE_NAME = 'ListItems' AND ROUTINE_TYPE = 'PROCEDURE')", endsInS[0]);
+            Assert.Equal("exec('CREATE PROCEDURE dbo.ListItems AS BEGIN SET NOCOUNT ON; END') ", endsInS[2]);
         }
 
         [Fact]
