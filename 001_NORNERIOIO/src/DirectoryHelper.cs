@@ -51,7 +51,7 @@ namespace NORNERIO.IO
                 if (canContinue())
                 {
                     DirectoryHelper.ForceDeleteDirectory(path);
-                    return true;
+                    return !Directory.Exists(path);
                 }else
                 {
                     return false;

@@ -59,7 +59,9 @@ namespace NORNERIO.IO
                         this.CheckFlatDirExists(flatDirName);
                         SimpleFileCopier fileCopier = new SimpleFileCopier(file);
                         var destFile = Path.Combine(this.GetFullFlatDirPath(flatDirName), Path.GetFileName(file));
-                        fileCopier.Copy(destFile, true);
+                        // A file that cannot be copied stops the flattening with the copier's error.
+                        if (!fileCopier.Copy(destFile, true))
+                            throw fileCopier.Error;
                         break;
                     }
                 }

@@ -189,6 +189,9 @@ namespace NORNERIO.Tests
 
             Assert.Equal(new[] { PathOf("out", "alpha", "a.txt"), PathOf("out", "beta", "b.txt") },
                 Directory.GetFiles(PathOf("out"), "*", SearchOption.AllDirectories).OrderBy(f => f));
+
+            using (new FileStream(PathOf("in", "beta", "b.txt"), FileMode.Open, FileAccess.Read, FileShare.None))
+                Assert.Throws<IOException>(() => new FilesFlatter(new[] { "beta" }, PathOf("locked")).Flat(PathOf("in")));
         }
 
         [Fact]
@@ -240,6 +243,8 @@ namespace NORNERIO.Tests
             string[] endsInS = Rewrite("CREATE PROC dbo.ListItems\nAS\nSELECT 1");
             Assert.Equal("IF NOT EXISTS (SELECT 1 FROM INFORMATION_SCHEMA.ROUTINES WHERE ROUTINE_NAME = 'ListItems' AND ROUTINE_TYPE = 'PROCEDURE')", endsInS[0]);
             Assert.Equal("exec('CREATE PROCEDURE dbo.ListItems AS BEGIN SET NOCOUNT ON; END') ", endsInS[2]);
+
+            Assert.Equal("ALTER procedure dbo.CreatedItems", Rewrite("create procedure dbo.CreatedItems\nAS\nSELECT 1")[6]);
         }
 
         [Fact]
@@ -277,6 +282,9 @@ namespace NORNERIO.Tests
             Assert.Equal("exec('CREATE VIEW [dbo].[vItems] AS SELECT 1 AS A')", view[2]);
             Assert.Equal("ALTER VIEW [dbo].[vItems]", view[6]);
             Assert.Equal("INSERT #done VALUES('vItems')", view[view.Length - 3]);
+
+            Assert.Equal("ALTER function dbo.fnOne()", Rewrite("create function dbo.fnOne()\nRETURNS int")[6]);
+            Assert.Equal("ALTER view dbo.vItems", Rewrite("create view dbo.vItems\nAS\nSELECT 1 AS A")[6]);
 
             Assert.Equal(new[] { "" }, Rewrite("SELECT 1\nGO"));
         }

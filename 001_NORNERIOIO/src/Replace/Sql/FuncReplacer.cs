@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using NORNERIO.IO.Replace;
 using NORNERIO.IO.Replace.Sql.SqlReplaceExt;
 
@@ -39,12 +40,8 @@ namespace NORNERIO.IO.Replace.Sql
                 result.Add("END");
                 result.Add("SET ANSI_NULLS, ANSI_WARNINGS, QUOTED_IDENTIFIER ON");
                 result.Add("GO");
-                // Requires "CREATE " with a trailing space, case-sensitive. Every "CREATE" on the
-                // line then becomes "ALTER".
-                if (line.Contains("CREATE "))
-                {
-                    line = line.Replace("CREATE", "ALTER");
-                }
+                // Every CREATE word on the line, in any case, becomes ALTER.
+                line = Regex.Replace(line, @"\bCREATE\b", "ALTER", RegexOptions.IgnoreCase);
                 result.Add(line);
                 OnFirstLine = false;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using NORNERIO.IO.Replace.Sql.SqlReplaceExt;
 
 namespace NORNERIO.IO.Replace.Sql
@@ -47,10 +48,9 @@ namespace NORNERIO.IO.Replace.Sql
                 retVals.Add("SET ANSI_NULLS, ANSI_WARNINGS, QUOTED_IDENTIFIER ON");
                 retVals.Add("GO");
 
-                // Only the first line is rewritten, and every occurrence of CREATE on it becomes
-                // ALTER.
-                if (line.Contains("CREATE "))
-                    line = line.Replace("CREATE", "ALTER");
+                // Only the first line is rewritten, and every CREATE word on it, in any case,
+                // becomes ALTER.
+                line = Regex.Replace(line, @"\bCREATE\b", "ALTER", RegexOptions.IgnoreCase);
 
                 retVals.Add(line);
 

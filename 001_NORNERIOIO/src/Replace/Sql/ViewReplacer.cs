@@ -2,6 +2,7 @@ using NORNERIO.IO.Replace;
 using NORNERIO.IO.Replace.Sql.SqlReplaceExt;
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace NORNERIO.IO.Replace.Sql
 {
@@ -37,12 +38,8 @@ namespace NORNERIO.IO.Replace.Sql
                 result.Add("SET ANSI_NULLS, ANSI_WARNINGS, QUOTED_IDENTIFIER ON");
                 // GO ends the batch, so ALTER VIEW begins a new one as it must.
                 result.Add("GO");
-                // The match is case-sensitive and replaces every occurrence on the line, so a
-                // lowercase "create" is left as is.
-                if (line.IndexOf("CREATE") >= 0)
-                {
-                    line = line.Replace("CREATE", "ALTER");
-                }
+                // Every CREATE word on the line, in any case, becomes ALTER.
+                line = Regex.Replace(line, @"\bCREATE\b", "ALTER", RegexOptions.IgnoreCase);
                 result.Add(line);
 
                 OnFirstLine = false;
