@@ -116,13 +116,19 @@ namespace NORNERIO.Utility
             try
             {
                 resp = req.GetResponse();
-                Stream stream = resp.GetResponseStream();
+                // The image reads its stream for as long as it lives, so it gets a copy in memory
+                // that stays open after the response is closed.
+                Stream stream = new MemoryStream();
+                resp.GetResponseStream().CopyTo(stream);
+                stream.Position = 0;
                 Image img = Image.FromStream(stream);
 
                 // Any icon that is not exactly 16×16 is rescaled, so a 32×32 or 48×48 icon comes
-                // back as a new 16×16 Bitmap.
+                // back as a new 16×16 Bitmap, and the decoded original is released.
                 if (img.Height != 16 || img.Width != 16) {
-                    img = ImageHelper.ResizeImage(img, 16, 16);
+                    Image original = img;
+                    img = ImageHelper.ResizeImage(original, 16, 16);
+                    original.Dispose();
                 }
 
                 return img;

@@ -6,19 +6,20 @@ namespace NORNERIO.Utility
     {
         public static int GET_X_LPARAM(IntPtr lParam)
         {
-            // For lParam 0x00640032, X is 0x32 (50) and Y is 0x64 (100).
-            return (int)lParam & 0xFFFF;
+            // For lParam 0x00640032, X is 0x32 (50) and Y is 0x64 (100). Each word is signed, so
+            // a position left of or above the primary monitor is negative.
+            return (short)((int)(long)lParam & 0xFFFF);
         }
 
         public static int GET_Y_LPARAM(IntPtr lParam)
         {
-            return (int)lParam >> 16;
+            return (int)(long)lParam >> 16;
         }
 
         public static bool IS_INTRESOURCE(IntPtr value)
         {
-            // Values below 0xFFFF are treated as integer resource IDs rather than string pointers.
-            return (value.ToInt64() < 0xFFFFL);
+            // Values up to 0xFFFF are treated as integer resource IDs rather than string pointers.
+            return (value.ToInt64() <= 0xFFFFL);
         }
     }
 }

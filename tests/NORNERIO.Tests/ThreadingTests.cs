@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -53,6 +54,7 @@ namespace NORNERIO.Tests
             helper.RunningTask.Wait();
             helper.ContinueRunningTask(t => { lock (_calls) _calls.Add("continued"); }).Wait();
             helper.RunTask<int>(cts => Task.Factory.StartNew<int>(() => { throw new InvalidOperationException(); }), Succeed, Except, Cancelled);
+            helper.RunningTask.Wait();
             Assert.IsType<InvalidOperationException>(((AggregateException)helper.WorkTaskException).InnerException);
             helper.Cancel();
             helper.RunTask<int>(cts => Task.Run(() => 1, cts.Token), Succeed, Except, Cancelled);
@@ -62,6 +64,41 @@ namespace NORNERIO.Tests
             Assert.Equal(4, _context.Posts);
             helper.Dispose();
             helper.Cancel();
+        }
+
+        /// <summary>
+        /// Runs the callbacks posted to it only when its own thread pumps them, as a UI thread does.
+        /// </summary>
+        class PumpedContext : SynchronizationContext
+        {
+            readonly BlockingCollection<Action> _queue;
+            public PumpedContext(BlockingCollection<Action> queue) { _queue = queue; }
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _queue.Add(() => d(state));
+            }
+        }
+
+        [Fact]
+        public void RunTaskLeavesTheContextThreadFreeForTheCallback()
+        {
+            int callbackThread = 0;
+            var thread = new Thread(() =>
+            {
+                var queue = new BlockingCollection<Action>();
+                SynchronizationContext.SetSynchronizationContext(new PumpedContext(queue));
+                var helper = new TaskContinuationHelper();
+                // As under WPF, a later event handler on the same thread runs under a new context.
+                SynchronizationContext.SetSynchronizationContext(new PumpedContext(queue));
+                helper.RunTask<int>(cts => Task.Run(() => 1), r => callbackThread = Thread.CurrentThread.ManagedThreadId, null, null);
+                Action callback;
+                while (!helper.RunningTask.IsCompleted)
+                    if (queue.TryTake(out callback, 10))
+                        callback();
+            }) { IsBackground = true };
+            thread.Start();
+            Assert.True(thread.Join(10000));
+            Assert.Equal(thread.ManagedThreadId, callbackThread);
         }
 
         [Fact]
@@ -84,9 +121,9 @@ namespace NORNERIO.Tests
         {
             public Worker(Action<int> s, Action<IEnumerable<Exception>> e, Action c) : base(s, e, c) { }
 
-            public Task Run(ManualResetEventSlim started)
+            public Task Run(ManualResetEventSlim started, WaitHandle until = null)
             {
-                RunTask((tf, cts) => tf.StartNew(() => { started.Set(); cts.Token.WaitHandle.WaitOne(); cts.Token.ThrowIfCancellationRequested(); return 0; }, cts.Token));
+                RunTask((tf, cts) => tf.StartNew(() => { started.Set(); WaitHandle.WaitAny(new[] { cts.Token.WaitHandle, until ?? new ManualResetEvent(false) }); cts.Token.ThrowIfCancellationRequested(); return 0; }, cts.Token));
                 return RunningTask;
             }
         }
@@ -96,12 +133,18 @@ namespace NORNERIO.Tests
         {
             var worker = new Worker(Succeed, Except, Cancelled);
             Assert.Equal(TaskStatus.RanToCompletion, worker.RunContinuations(Task.FromResult(7)));
+            var release = new ManualResetEvent(false);
+            var first = new ManualResetEventSlim();
+            Task firstRun = worker.Run(first, release);
+            first.Wait();
             var started = new ManualResetEventSlim();
             Task running = worker.Run(started);
             started.Wait();
+            release.Set();
+            firstRun.Wait();
             worker.Cancel();
             running.Wait();
-            Assert.Equal(new[] { "ok 7", "cancel" }, _calls);
+            Assert.Equal(new[] { "ok 7", "ok 0", "cancel" }, _calls);
         }
 
         [Fact]

@@ -54,6 +54,7 @@ namespace NORNERIO.Tests
             Assert.Equal(new IntPtr(0x00640035), p.Offset(3));
             Assert.Equal(50, Macros.GET_X_LPARAM(p));
             Assert.Equal(100, Macros.GET_Y_LPARAM(p));
+            Assert.Equal(-50, Macros.GET_X_LPARAM(new IntPtr(0x0064FFCE)));
             Assert.True(Macros.IS_INTRESOURCE(new IntPtr(5)));
             Assert.False(Macros.IS_INTRESOURCE(new IntPtr(0x10000)));
 

@@ -41,10 +41,10 @@ namespace NORNERIO.Utility.Threading
         protected void RunTask(Func<TaskFactory, CancellationTokenSource, Task<T>> getTaskFunc)
         {
             // A new source is made for each run and disposed in the finally once the continuations
-            // end.
-            _cancellationTokenSource = new CancellationTokenSource();
+            // end. Each run keeps its own source, so a run that ends disposes no later run's one.
+            var cancellationTokenSource = _cancellationTokenSource = new CancellationTokenSource();
             TaskFactory tf = new TaskFactory(TaskScheduler.Default);
-            var workTask = getTaskFunc(tf, _cancellationTokenSource);
+            var workTask = getTaskFunc(tf, cancellationTokenSource);
 
             this.RunningTask = tf.StartNew(() => {
                 try
@@ -53,9 +53,9 @@ namespace NORNERIO.Utility.Threading
                 }
                 finally
                 {
-                    if (_cancellationTokenSource != null)
+                    if (cancellationTokenSource != null)
                     {
-                        _cancellationTokenSource.Dispose();
+                        cancellationTokenSource.Dispose();
                     }
                 }
             }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);

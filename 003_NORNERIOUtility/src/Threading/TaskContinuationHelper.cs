@@ -56,16 +56,13 @@ namespace NORNERIO.Utility.Threading
         public void RunTask<T>(Func<CancellationTokenSource, Task<T>> getTaskFunc, Action<T> actSucceed, Action<System.Collections.Generic.IEnumerable<Exception>> actExcept, Action actCancel)
         {
 
-            // Here RunContinuations runs on the calling thread. This returns only after the
-            // callback has finished, and RunningTask is already complete, with the final
-            // TaskStatus as its result.
+            // Here too RunContinuations runs on a pool thread, since waiting on the calling thread
+            // would keep it from running the callback queued to its context. RunningTask ends
+            // after the callback, with the final TaskStatus as its result.
             var workTask = getTaskFunc(_cancellationTokenSource);
 
-            var tcs = new TaskCompletionSource<object>();
-            var stat = RunContinuations(workTask, actSucceed, actExcept, actCancel);
-            tcs.SetResult(stat);
-
-            this.RunningTask = tcs.Task;
+            this.RunningTask = Task.Factory.StartNew<object>(() => RunContinuations(workTask, actSucceed, actExcept, actCancel),
+                CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
         }
 
         /// <summary>
