@@ -1,4 +1,5 @@
 using System;
+using NORNERIO.Utility.IntPtrExtension;
 
 namespace NORNERIO.Utility
 {
@@ -8,12 +9,12 @@ namespace NORNERIO.Utility
         {
             // For lParam 0x00640032, X is 0x32 (50) and Y is 0x64 (100). Each word is signed, so
             // a position left of or above the primary monitor is negative.
-            return (short)((int)(long)lParam & 0xFFFF);
+            return (short)lParam.LoWord();
         }
 
         public static int GET_Y_LPARAM(IntPtr lParam)
         {
-            return (int)(long)lParam >> 16;
+            return (short)lParam.HiWord();
         }
 
         public static bool IS_INTRESOURCE(IntPtr value)

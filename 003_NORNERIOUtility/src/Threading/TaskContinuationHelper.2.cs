@@ -53,10 +53,7 @@ namespace NORNERIO.Utility.Threading
                 }
                 finally
                 {
-                    if (cancellationTokenSource != null)
-                    {
-                        cancellationTokenSource.Dispose();
-                    }
+                    cancellationTokenSource.Dispose();
                 }
             }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
         }

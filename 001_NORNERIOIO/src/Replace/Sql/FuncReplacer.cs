@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using NORNERIO.IO.Replace;
 using NORNERIO.IO.Replace.Sql.SqlReplaceExt;
 
@@ -40,8 +39,7 @@ namespace NORNERIO.IO.Replace.Sql
                 result.Add("END");
                 result.Add("SET ANSI_NULLS, ANSI_WARNINGS, QUOTED_IDENTIFIER ON");
                 result.Add("GO");
-                // Every CREATE word on the line, in any case, becomes ALTER.
-                line = Regex.Replace(line, @"\bCREATE\b", "ALTER", RegexOptions.IgnoreCase);
+                line = line.ReplaceCreateWithAlter();
                 result.Add(line);
                 OnFirstLine = false;
             }

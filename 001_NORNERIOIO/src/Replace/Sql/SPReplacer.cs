@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using NORNERIO.IO.Replace.Sql.SqlReplaceExt;
 
 namespace NORNERIO.IO.Replace.Sql
@@ -48,9 +47,8 @@ namespace NORNERIO.IO.Replace.Sql
                 retVals.Add("SET ANSI_NULLS, ANSI_WARNINGS, QUOTED_IDENTIFIER ON");
                 retVals.Add("GO");
 
-                // Only the first line is rewritten, and every CREATE word on it, in any case,
-                // becomes ALTER.
-                line = Regex.Replace(line, @"\bCREATE\b", "ALTER", RegexOptions.IgnoreCase);
+                // Only the first line is rewritten.
+                line = line.ReplaceCreateWithAlter();
 
                 retVals.Add(line);
 

@@ -2,7 +2,6 @@ using NORNERIO.IO.Replace;
 using NORNERIO.IO.Replace.Sql.SqlReplaceExt;
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 
 namespace NORNERIO.IO.Replace.Sql
 {
@@ -38,8 +37,7 @@ namespace NORNERIO.IO.Replace.Sql
                 result.Add("SET ANSI_NULLS, ANSI_WARNINGS, QUOTED_IDENTIFIER ON");
                 // GO ends the batch, so ALTER VIEW begins a new one as it must.
                 result.Add("GO");
-                // Every CREATE word on the line, in any case, becomes ALTER.
-                line = Regex.Replace(line, @"\bCREATE\b", "ALTER", RegexOptions.IgnoreCase);
+                line = line.ReplaceCreateWithAlter();
                 result.Add(line);
 
                 OnFirstLine = false;

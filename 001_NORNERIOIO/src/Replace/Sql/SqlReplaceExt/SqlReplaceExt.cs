@@ -1,5 +1,6 @@
 using NORNERIO.Utility;
 using System;
+using System.Text.RegularExpressions;
 
 namespace NORNERIO.IO.Replace.Sql.SqlReplaceExt
 {
@@ -12,6 +13,15 @@ namespace NORNERIO.IO.Replace.Sql.SqlReplaceExt
         public static string ReplaceBracketAndDot(this string obj)
         {
             return StringHelper.ClipToLastString(obj.Replace("[", "").Replace("]", ""), ".");
+        }
+
+        /// <summary>
+        /// Every CREATE word on the line, in any case, becomes ALTER; a name that only contains
+        /// CREATE, such as CreatedItems, is left as is.
+        /// </summary>
+        public static string ReplaceCreateWithAlter(this string line)
+        {
+            return Regex.Replace(line, @"\bCREATE\b", "ALTER", RegexOptions.IgnoreCase);
         }
     }
 }
