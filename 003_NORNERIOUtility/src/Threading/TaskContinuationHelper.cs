@@ -87,7 +87,9 @@ namespace NORNERIO.Utility.Threading
                     tcs.TrySetException(exc);
                 }
             };
-        }       private TaskStatus RunContinuations<T>(Task<T> workTask, Action<T> actSucceed, Action<System.Collections.Generic.IEnumerable<Exception>> actExcept, Action actCancel)
+        }
+
+        private TaskStatus RunContinuations<T>(Task<T> workTask, Action<T> actSucceed, Action<System.Collections.Generic.IEnumerable<Exception>> actExcept, Action actCancel)
         {
             // All continuations are attached before waiting. Their filters let only the one
             // matching the final status run; the others end Canceled and are not waited on.
