@@ -25,12 +25,12 @@ namespace NORNERIO.Data.Ado
 		{
 		}
 		
-		public int ExecuteNonQuery(string cmtText)
+		public int ExecuteNonQuery(string cmdText)
 		{
 			// The connection is disposed and so closed after every call, success or failure.
 			using (var conn = GetConnection())
 			{
-				var cmd = new SqlCommand(cmtText, conn);
+				var cmd = new SqlCommand(cmdText, conn);
 				cmd.CommandType = CommandType.Text;
 				cmd.CommandTimeout = this._commandTimeout;
 				
@@ -46,11 +46,11 @@ namespace NORNERIO.Data.Ado
 			}
 		}
 		
-		public int ExecuteNonQuery(string cmtText, SqlConnectionStringBuilder builder)
+		public int ExecuteNonQuery(string cmdText, SqlConnectionStringBuilder builder)
 		{
 			using (var conn = this.GetConnection(builder))
 			{
-				var cmd = new SqlCommand(cmtText, conn);
+				var cmd = new SqlCommand(cmdText, conn);
 				cmd.CommandType = CommandType.Text;
 				cmd.CommandTimeout = this._commandTimeout;
 				
@@ -64,11 +64,11 @@ namespace NORNERIO.Data.Ado
 			}
 		}
 		
-		public object ExecuteScalar(string cmtText, SqlConnectionStringBuilder builder)
+		public object ExecuteScalar(string cmdText, SqlConnectionStringBuilder builder)
 		{
 			using (var conn = this.GetConnection(builder))
 			{
-				var cmd = new SqlCommand(cmtText, conn);
+				var cmd = new SqlCommand(cmdText, conn);
 				cmd.CommandType = CommandType.Text;
 				cmd.CommandTimeout = this._commandTimeout;
 				
@@ -84,11 +84,11 @@ namespace NORNERIO.Data.Ado
 			}
 		}
 		
-		public object ExecuteScalar(string cmtText)
+		public object ExecuteScalar(string cmdText)
 		{
 			using (var conn = GetConnection())
 			{
-				var cmd = new SqlCommand(cmtText, conn);
+				var cmd = new SqlCommand(cmdText, conn);
 				cmd.CommandType = CommandType.Text;
 				cmd.CommandTimeout = this._commandTimeout;
 				
