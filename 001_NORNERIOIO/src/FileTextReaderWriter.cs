@@ -15,9 +15,9 @@ namespace NORNERIO.IO
             if (!File.Exists(path))
                 return false;
 
-            using (StreamReader sw = File.OpenText(path))
+            using (StreamReader reader = File.OpenText(path))
             {
-                text = sw.ReadToEnd();
+                text = reader.ReadToEnd();
                 return true;
             }
 

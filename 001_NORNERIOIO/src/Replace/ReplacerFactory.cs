@@ -1,5 +1,3 @@
-using Sys = System;
-
 namespace NORNERIO.IO.Replace
 {
     public abstract class ReplacerFactory
