@@ -51,8 +51,7 @@ namespace NORNERIO.IO
         /// </summary>
         public override void CreateFile()
         {
-            XDocument compareSetxdoc = CreateXDocWithRoot();
-            SaveXDoc(compareSetxdoc);
+            SaveXDoc(CreateXDocWithRoot());
         }
 
         protected XDocument CreateXDocWithRoot()

@@ -27,9 +27,8 @@ namespace NORNERIO.Data
 		
 		public IEnumerable<T> GetAll()
 		{
-			var temp = _provider.GetAll();
 			// Always reloads, dropping any items added but not yet saved.
-			_store = temp.ToList();
+			_store = _provider.GetAll().ToList();
 			return Store;
 		}
 		

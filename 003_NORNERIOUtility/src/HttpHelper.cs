@@ -84,9 +84,7 @@ namespace NORNERIO.Utility
         }
         public static Image GetFavIconByService(string u, string serviceUri)
         {
-            string host = null;
-            Uri url = new Uri(u);
-            host = url.Host;
+            string host = new Uri(u).Host;
             // Only the host of u is kept and is appended to serviceUri with a trailing slash, so
             // path, query, scheme and port are dropped.
             u = serviceUri + host+ "/";

@@ -54,8 +54,7 @@ namespace NORNERIO.Utility
         /// </summary>
         public static string RemoveFirst(string sourceString, string removeUpTo)
         {
-            var transformString = sourceString.Substring(removeUpTo.Length);
-            return transformString;
+            return sourceString.Substring(removeUpTo.Length);
         }
 
         /// <summary>
@@ -64,8 +63,7 @@ namespace NORNERIO.Utility
         /// </summary>
         public static string RemoveFirstChar(string sourceString, string removeUpTo)
         {
-            var transformString = sourceString.Remove(0, sourceString.IndexOf(removeUpTo));
-            return transformString;
+            return sourceString.Remove(0, sourceString.IndexOf(removeUpTo));
         }
         /// <summary>
         /// Removes up to and including the last match, so ("a::b", "::") gives "b". Returns the
@@ -89,9 +87,7 @@ namespace NORNERIO.Utility
         /// </summary>
         public static string ClipToFirstString(string sourceString, string removeDownFrom)
         {
-            var transformString = sourceString;
-            transformString = transformString.Remove(sourceString.IndexOf(removeDownFrom), transformString.Length - sourceString.IndexOf(removeDownFrom));
-            return transformString;
+            return sourceString.Remove(sourceString.IndexOf(removeDownFrom), sourceString.Length - sourceString.IndexOf(removeDownFrom));
         }
 
 
@@ -102,10 +98,9 @@ namespace NORNERIO.Utility
         public static string GetJoinedStringDelimFirst(string delimitor, params int[] Params)
         {
             var stringParams = Params.Select(i => i.ToString());
-            var joinedString = stringParams.Aggregate(new StringBuilder(),
+            return stringParams.Aggregate(new StringBuilder(),
                 (current, next) => current.Append(delimitor + next.ToString()),
                 sb => sb.ToString());
-            return joinedString;
         }
 
 
@@ -115,10 +110,9 @@ namespace NORNERIO.Utility
         public static string GetJoinedString(string delimitor, params int[] Params)
         {
             var stringParams = Params.Select(i => i.ToString());
-            var joinedString = stringParams.Aggregate(new StringBuilder(),
+            return stringParams.Aggregate(new StringBuilder(),
                 (current, next) => current.Append(delimitor + next.ToString()),
                 sb => sb.Length > delimitor.Length ? sb.Remove(0,delimitor.Length).ToString() : "");
-            return joinedString;
         }
 
         /// <summary>
@@ -127,10 +121,9 @@ namespace NORNERIO.Utility
         /// </summary>
         public static string GetJoinedString(string delimitor, params string[] Params)
         {
-            var joinedString = Params.Aggregate(new StringBuilder(),
+            return Params.Aggregate(new StringBuilder(),
                 (current, next) => current.Append(delimitor + next.ToString()),
                 sb => sb.Length > delimitor.Length ? sb.Remove(0, delimitor.Length).ToString() : "");
-            return joinedString;
         }
     }
 }
